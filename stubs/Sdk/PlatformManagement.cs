@@ -1,6 +1,7 @@
 // Stand-in for the host's SDK assembly torneTec.InterfaceDefinitions.PlatformManagement: only what the feature providers and the sample host call.
 using System;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace torneTec.InterfaceDefinitions.PlatformManagement
 {
@@ -43,6 +44,7 @@ namespace torneTec.InterfaceDefinitions.PlatformManagement
         public const string s_FeatureProviderContextmenuProvider = "ContextmenuProvider";
         public const string s_FeatureProviderPlatformDialogs = "PlatformDialogs";
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetComponentName()
         {
             return Assembly.GetCallingAssembly().GetName().Name;
