@@ -219,8 +219,7 @@ namespace torneTec.PlatformManagement.FeatureProvider
                 ContextMenuEntry mne = menuEntry as ContextMenuEntry;
                 if (null != mne)
                 {
-                    int cmdID = m_Nodes.AddMenuItem(mne);
-                    return cmdID;
+                    return m_Nodes.AddMenuItem(mne);
                 }
             }
             return -1;
@@ -315,8 +314,7 @@ namespace torneTec.PlatformManagement.FeatureProvider
         {
             if (m_MenuEntryHandler.ContainsKey((int)lMenuItemId))
             {
-                object menuEntryObject = m_MenuEntryHandler[(int)lMenuItemId];
-                IMenuEntryCallback menuCommandhandler = menuEntryObject as IMenuEntryCallback;
+                IMenuEntryCallback menuCommandhandler = m_MenuEntryHandler[(int)lMenuItemId] as IMenuEntryCallback;
                 if (null != menuCommandhandler)
                 {
                     menuCommandhandler.HandleMenuEntry(m_Nodes, nodeType, (int)lMenuItemId,
@@ -327,10 +325,8 @@ namespace torneTec.PlatformManagement.FeatureProvider
             else if ((null != vaParam2) && (vaParam2.GetType() == typeof(bool)) && ((bool)vaParam2))
             {
                 //use system menu handler
-                string node = "";
-                node = m_FeatureManager.SelectedPlatform;
-                object objectFeature = m_FeatureManager.GetPlatformObjectAccess();
-                IPlatformObjectAccess opa = objectFeature as IPlatformObjectAccess;
+                string node = m_FeatureManager.SelectedPlatform;
+                IPlatformObjectAccess opa = m_FeatureManager.GetPlatformObjectAccess() as IPlatformObjectAccess;
                 IPlatformObject po = opa.GetPlatformObject(node);
 
                 if (null != po)
@@ -340,10 +336,7 @@ namespace torneTec.PlatformManagement.FeatureProvider
                         po = GetChild((string)vaParam1, (IPlatformGroup)po);
                     }
 
-                    object plfDialog = m_FeatureManager.
-                        GetFeature(PlatformManagementConstants.s_FeatureProviderPlatformDialogs);
-
-                    IPlatformDialogs pf = plfDialog as IPlatformDialogs;
+                    IPlatformDialogs pf = m_FeatureManager.GetFeature(PlatformManagementConstants.s_FeatureProviderPlatformDialogs) as IPlatformDialogs;
                     if (null != pf)
                     {
                         pf.HandleDeviceContextMenuEntry(po, nodeType, (int)lMenuItemId);
@@ -382,8 +375,7 @@ namespace torneTec.PlatformManagement.FeatureProvider
         {
             if (m_MenuEntryHandler.ContainsKey(menuItemId))
             {
-                object menuEntryObject = m_MenuEntryHandler[menuItemId];
-                IMenuEntryCallback menuCommandhandler = menuEntryObject as IMenuEntryCallback;
+                IMenuEntryCallback menuCommandhandler = m_MenuEntryHandler[menuItemId] as IMenuEntryCallback;
                 if (null != menuCommandhandler)
                 {
                     menuCommandhandler.GetMenuEntryState(m_Nodes, nodeType, ref menuItemId);

@@ -14,8 +14,7 @@ namespace torneTec.PlatformManagement.FeatureProvider
         {
             get
             {
-                int result = int.Parse(Properties.Resources.IDS_SUBMODULENUMBER);
-                return result;
+                return int.Parse(Properties.Resources.IDS_SUBMODULENUMBER);
             }
         }
 
