@@ -6,12 +6,12 @@ using torneTec.InterfaceDefinitions.PlatformManagement;
 using torneTec.PlatformManagement.FeatureProvider;
 using Xunit;
 
-public class JobTests
+public class FeatureProviderTests
 {
     private StringWriter m_Output = new StringWriter();
     private Host m_Host;
 
-    public JobTests()
+    public FeatureProviderTests()
     {
         Console.SetOut(m_Output);
         m_Host = new Host();
@@ -43,7 +43,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J1_StartAddsNodesAndListenerAndShutDownRemovesIt()
+    public void StartAddsNodesAndListenerAndShutDownRemovesIt()
     {
         string output = Run("select Platform");
         Assert.Contains("ContextmenuProvider: Create True, VerifyConfiguration 0", output);
@@ -68,7 +68,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_InsertFromStreams()
+    public void InsertFromStreams()
     {
         string output = Run(Files("<Nodes><Node Name=\"Platform\" /></Nodes>",
             "<Menu><MenuEntry Node=\"Platform\" Text=\"Load\" /><MenuEntry Node=\"Platform\" Text=\"Run\" State=\"0\" /></Menu>"),
@@ -90,7 +90,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_InsertEntryGivesIdAndMinusOneAfterShutDown()
+    public void InsertEntryGivesIdAndMinusOneAfterShutDown()
     {
         Assert.Contains("id: 1000", Run("add Platform -1 Extra entry", "menu Platform"));
         Assert.Contains("entry 1000 \"Extra entry\" parent -1", m_Output.ToString());
@@ -100,7 +100,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_HandlerGetsClicksAndStateUntilUnregistered()
+    public void HandlerGetsClicksAndStateUntilUnregistered()
     {
         string output = Run("add Platform -1 Extra", "register 1000", "click Platform 1000", "menu Platform",
             "unregister 1000", "click Platform 1000", "menu Platform");
@@ -112,7 +112,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5_RemoveDropsEntryAndHandler()
+    public void RemoveDropsEntryAndHandler()
     {
         string output = Run("add Platform -1 Extra", "register 1000", "remove Platform -1 1000", "menu Platform",
             "click Platform 1000");
@@ -121,13 +121,13 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_SelectedNodeFollowsNavigator()
+    public void SelectedNodeFollowsNavigator()
     {
         Assert.Contains("selected node: Device,", Run("select Board1", "select Device"));
     }
 
     [Fact]
-    public void J7_SystemEntryGoesToDialogsForChildDeviceOrPlatform()
+    public void SystemEntryGoesToDialogsForChildDeviceOrPlatform()
     {
         string output = Run("click Platform 5 Board2", "click Device 6 Board2");
         Assert.Contains("platform dialogs: menu entry 5 on Platform for Board2", output);
@@ -135,7 +135,7 @@ public class JobTests
     }
 
     [Fact]
-    public void P1_P2_ProcessorBoardGetsItemsUntilConnectionsRemoved()
+    public void ProcessorBoardGetsItemsUntilConnectionsRemoved()
     {
         string output = Run("menu Board2", "menu Device");
         Assert.Contains("NodeContextMenuProviderPrototype: Create True, VerifyConfiguration 0", output);
@@ -152,7 +152,7 @@ public class JobTests
     }
 
     [Fact]
-    public void P3_ItemCallbacks()
+    public void PrototypeItemCallbacks()
     {
         string output = Run("menu Board1", "click Board1 999");
         Assert.Contains("item 998 \"[Command 998]\" enabled True visible True image 0", output);
@@ -161,7 +161,7 @@ public class JobTests
     }
 
     [Fact]
-    public void P4_SelectedPlatformOnlyForProcessorBoard()
+    public void SelectedPlatformOnlyForProcessorBoard()
     {
         string output = Run("select Board1", "select Platform");
         Assert.Contains("selected node: Board1, platform: MultiProcessor", output);
